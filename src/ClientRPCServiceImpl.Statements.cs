@@ -12,7 +12,7 @@ public partial class ClientRPCServiceImpl
 
   private static readonly Regex CreateDatabase = new Regex(@"^\s*CREATE\s+DATABASE\s+(?<path>" + PathPattern + @")\s*$", StatementOptions);
   private static readonly Regex CreateTimeseries = new Regex(
-    @"^\s*CREATE\s+TIMESERIES\s+(?<path>" + PathPattern + @")\s+WITH\s+DATATYPE\s*=\s*(?<type>[A-Za-z]+)\s*$", StatementOptions);
+    @"^\s*CREATE\s+TIMESERIES\s+(?<path>" + PathPattern + @")\s+WITH\s+DATATYPE\s*=\s*(?<type>[A-Za-z]\w*)\s*$", StatementOptions);
   private static readonly Regex Insert = new Regex(
     @"^\s*INSERT\s+INTO\s+(?<device>" + PathPattern + @")\s*\(\s*timestamp\s*,(?<measurements>[^)]*)\)\s*VALUES\s*\((?<values>.*)\)\s*$", StatementOptions);
   private static readonly Regex Select = new Regex(
