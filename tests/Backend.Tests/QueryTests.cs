@@ -13,7 +13,7 @@ public class QueryTests
     return TestServer.Rows(resp.QueryDataSet, resp.DataTypeList);
   }
 
-  // int32 at 1, 2, 3 by insertRecord, insertStringRecord and insertTablet; text at 2 and 4 by insertTablets.
+  // int32 at 1, 2, 3 by insertRecord, insertStringRecord and insertTablet (replacing 99 at 3); text at 2 and 4 by insertTablets.
   private static async Task<TestServer> ServerWithPoints()
   {
     var server = new TestServer();
@@ -21,11 +21,14 @@ public class QueryTests
     var id = server.SessionId;
     await server.CreateSeriesOfEveryType();
     var record = new List<byte> { (byte)TSDataType.INT32 };
-    record.AddRange(TestServer.Bytes(TSDataType.INT32, 99));
+    record.AddRange(TestServer.Bytes(TSDataType.INT32, 10));
     TestServer.Ok(await client.insertRecord(new TSInsertRecordReq(id, "root.sg.d", new List<string> { "int32" }, record.ToArray(), 1)));
-    TestServer.Ok(await client.insertStringRecord(new TSInsertStringRecordReq(id, "root.sg.d", new List<string> { "int32" }, new List<string> { "20" }, 2)));
+    foreach (var (value, time) in new[] { ("20", 2L), ("99", 3L) })
+    {
+      TestServer.Ok(await client.insertStringRecord(new TSInsertStringRecordReq(id, "root.sg.d", new List<string> { "int32" }, new List<string> { value }, time)));
+    }
     TestServer.Ok(await client.insertTablet(new TSInsertTabletReq(id, "root.sg.d", new List<string> { "int32" },
-      TestServer.Bytes(TSDataType.INT32, 10, 30), TestServer.Bytes(TSDataType.INT64, 1L, 3L), new List<TSDataType> { TSDataType.INT32 }, 2)));
+      TestServer.Bytes(TSDataType.INT32, 30), TestServer.Bytes(TSDataType.INT64, 3L), new List<TSDataType> { TSDataType.INT32 }, 1)));
     TestServer.Ok(await client.insertTablets(new TSInsertTabletsReq(id, new List<string> { "root.sg.d" }, new List<List<string>> { new List<string> { "text" } },
       new List<byte[]> { TestServer.Bytes(TSDataType.TEXT, "two", "four") }, new List<byte[]> { TestServer.Bytes(TSDataType.INT64, 2L, 4L) },
       new List<List<TSDataType>> { new List<TSDataType> { TSDataType.TEXT } }, new List<int> { 2 })));
