@@ -22,7 +22,8 @@ public partial class ClientRPCServiceImpl
 
   private static TSExecuteStatementResp Failed(TSStatus status) => new TSExecuteStatementResp(status);
 
-  private TSExecuteStatementResp Open(Session session, ResultSet result, int? fetchSize, long? statementId)
+  // fetchSize is 0 when the request leaves it unset: all rows.
+  private TSExecuteStatementResp Open(Session session, ResultSet result, int fetchSize, long? statementId)
   {
     result.StatementId = statementId;
     session.Queries[++_lastQueryId] = result;
@@ -31,7 +32,7 @@ public partial class ClientRPCServiceImpl
       QueryId = _lastQueryId,
       Columns = result.Columns,
       DataTypeList = result.Types,
-      QueryDataSet = Page(result, fetchSize ?? 0),
+      QueryDataSet = Page(result, fetchSize),
       MoreData = result.Next < result.Rows.Count,
       IgnoreTimeStamp = result.IgnoreTimeStamp,
     };
@@ -83,9 +84,9 @@ public partial class ClientRPCServiceImpl
     foreach (var path in paths)
     {
       var series = SeriesOf(path);
-      if (series.Points.Count > 0 && series.Points.Keys.Last() >= fromTime)
+      var last = series.Points.LastOrDefault();
+      if (series.Points.Count > 0 && last.Key >= fromTime)
       {
-        var last = series.Points.Last();
         rows.Add((last.Key, new object[] { path, Values.Format(last.Value), series.Type.ToString() }));
       }
     }
@@ -152,15 +153,15 @@ public partial class ClientRPCServiceImpl
 
   public Task<TSExecuteStatementResp> executeRawDataQueryV2Async(TSRawDataQueryReq req, CancellationToken cancellationToken = default) =>
     Answer(req.SessionId, session => Open(session, RawData(req.Paths, req.StartTime, req.EndTime),
-      req.__isset.fetchSize ? req.FetchSize : null, req.__isset.statementId ? req.StatementId : null), Failed);
+      req.FetchSize, req.__isset.statementId ? req.StatementId : null), Failed);
 
   public Task<TSExecuteStatementResp> executeLastDataQueryV2Async(TSLastDataQueryReq req, CancellationToken cancellationToken = default) =>
     Answer(req.SessionId, session => Open(session, LastData(req.Paths, req.Time),
-      req.__isset.fetchSize ? req.FetchSize : null, req.__isset.statementId ? req.StatementId : null), Failed);
+      req.FetchSize, req.__isset.statementId ? req.StatementId : null), Failed);
 
   public Task<TSExecuteStatementResp> executeFastLastDataQueryForOneDeviceV2Async(TSFastLastDataQueryForOneDeviceReq req, CancellationToken cancellationToken = default) =>
     Answer(req.SessionId, session => Open(session, LastData(req.Sensors.Select(sensor => req.DeviceId + "." + sensor), long.MinValue),
-      req.__isset.fetchSize ? req.FetchSize : null, req.__isset.statementId ? req.StatementId : null), Failed);
+      req.FetchSize, req.__isset.statementId ? req.StatementId : null), Failed);
 
   public Task<TSExecuteStatementResp> executeAggregationQueryV2Async(TSAggregationQueryReq req, CancellationToken cancellationToken = default) =>
     Answer(req.SessionId, session =>
@@ -176,7 +177,7 @@ public partial class ClientRPCServiceImpl
         Rows = new List<(long, object[])> { (0, series.Select((s, i) => Aggregate(req.Aggregations[i], s, startTime, endTime)).ToArray()) },
         IgnoreTimeStamp = true,
       };
-      return Open(session, result, req.__isset.fetchSize ? req.FetchSize : null, req.__isset.statementId ? req.StatementId : null);
+      return Open(session, result, req.FetchSize, req.__isset.statementId ? req.StatementId : null);
     }, Failed);
 
   public Task<TSExecuteStatementResp> executeGroupByQueryIntervalQueryAsync(TSGroupByQueryIntervalReq req, CancellationToken cancellationToken = default) =>
@@ -199,7 +200,7 @@ public partial class ClientRPCServiceImpl
         Types = new List<TSDataType> { AggregationType(req.AggregationType, series.Type) },
         Rows = rows,
       };
-      return Open(session, result, req.__isset.fetchSize ? req.FetchSize : null, req.__isset.statementId ? req.StatementId : null);
+      return Open(session, result, req.FetchSize, req.__isset.statementId ? req.StatementId : null);
     }, Failed);
 
   private Task<TSFetchResultsResp> Fetch(TSFetchResultsReq req) =>

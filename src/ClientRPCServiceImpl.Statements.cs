@@ -33,7 +33,7 @@ public partial class ClientRPCServiceImpl
       var bounded = select.Groups["start"].Success;
       var result = RawData(paths, bounded ? long.Parse(select.Groups["start"].Value) : long.MinValue,
         bounded ? long.Parse(select.Groups["end"].Value) : long.MaxValue);
-      return Open(session, result, req.__isset.fetchSize ? req.FetchSize : null, req.__isset.statementId ? req.StatementId : null);
+      return Open(session, result, req.FetchSize, req.__isset.statementId ? req.StatementId : null);
     }
     Match match;
     if ((match = CreateDatabase.Match(req.Statement)).Success)
