@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
@@ -11,6 +12,18 @@ public partial class ClientRPCServiceImpl
   private string _pipeDir;
 
   private string PipeDir() => _pipeDir ?? throw Fail(TSStatusCode.NOT_EXIST, "no sync handshake");
+
+  // The full path of name inside dir; a name that leads out of dir is refused.
+  private static string Inside(string dir, string name)
+  {
+    var root = Path.TrimEndingDirectorySeparator(Path.GetFullPath(dir)) + Path.DirectorySeparatorChar;
+    var path = Path.GetFullPath(Path.Combine(root, name));
+    if (!path.StartsWith(root, StringComparison.Ordinal))
+    {
+      throw Fail(TSStatusCode.ILLEGAL_PARAMETER, name + " leads out of its folder");
+    }
+    return path;
+  }
 
   // A TSInsertTabletReq in the binary protocol, stored as insertTablet stores it.
   private void InsertPipeTablet(byte[] buff)
@@ -34,13 +47,13 @@ public partial class ClientRPCServiceImpl
       {
         throw Fail(TSStatusCode.ILLEGAL_PARAMETER, "version " + info.Version + " is not " + Version);
       }
-      _pipeDir = Directory.CreateDirectory(Path.Combine(_settings["sync_dir"], info.PipeName + "-" + info.CreateTime)).FullName;
+      _pipeDir = Directory.CreateDirectory(Inside(_settings["sync_dir"], info.PipeName + "-" + info.CreateTime)).FullName;
     });
 
   public Task<TSStatus> sendFileAsync(TSyncTransportMetaInfo metaInfo, byte[] buff, CancellationToken cancellationToken = default) =>
     Run(null, _ =>
     {
-      var file = Path.Combine(PipeDir(), metaInfo.FileName);
+      var file = Inside(PipeDir(), metaInfo.FileName);
       var length = File.Exists(file) ? new FileInfo(file).Length : 0;
       if (metaInfo.StartIndex != length)
       {

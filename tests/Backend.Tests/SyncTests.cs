@@ -56,6 +56,9 @@ public class SyncTests
     TestServer.Refused(TSStatusCode.NOT_EXIST, await client.sendPipeData(await Tablet(1, 100)));
     TestServer.Refused(TSStatusCode.NOT_EXIST, await client.sendFile(new TSyncTransportMetaInfo("f", 0), new byte[] { 1 }));
     TestServer.Refused(TSStatusCode.ILLEGAL_PARAMETER, await client.handshake(new TSyncIdentityInfo("pipe", 1, "0.0")));
+    TestServer.Refused(TSStatusCode.ILLEGAL_PARAMETER, await client.handshake(new TSyncIdentityInfo("../pipe", 42, Identity().Version)));
+    TestServer.Ok(await client.handshake(Identity()));
+    TestServer.Refused(TSStatusCode.ILLEGAL_PARAMETER, await client.sendFile(new TSyncTransportMetaInfo("../f", 0), new byte[] { 1 }));
     TestServer.Refused(TSStatusCode.ILLEGAL_PARAMETER, (await client.pipeTransfer(new TPipeTransferReq(1, 2, await Tablet(1, 100)))).Status);
     TestServer.Refused(TSStatusCode.ILLEGAL_PARAMETER, (await client.pipeTransfer(new TPipeTransferReq(1, 1, new byte[] { 1, 2 }))).Status);
   }
